@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+
+namespace WelveRa.ResourceLoader
+{
+  public class FileLoader : ILoadResource
+  {
+    private string _domain;
+
+    /// <summary>
+    /// 指定的文件夹
+    /// </summary>
+    private string _rootDir;
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public FileLoader(string dir, string domain)
+    {
+      _rootDir = dir.TrimEnd('/');
+      _domain = domain.TrimEnd('/');
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public byte[] ByUri(Uri uri)
+    {
+      var resAbsPath = _rootDir + uri.AbsolutePath.Replace(@"/", Path.DirectorySeparatorChar.ToString());
+      return File.Exists(resAbsPath) ? File.ReadAllBytes(resAbsPath) : null;
+    }
+
+    public string Domain => _domain;
+  }
+}

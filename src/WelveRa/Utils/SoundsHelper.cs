@@ -1,0 +1,31 @@
+using System;
+using System.IO;
+using System.Media;
+using System.Runtime.CompilerServices;
+using WelveRa.Properties;
+
+namespace WelveRa.Utils
+{
+  public class SoundsHelper
+  {
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void Play(Stream stream)
+    {
+      try
+      {
+        var soundByte = new SoundPlayer(stream);
+        soundByte.Play();
+      }
+      catch (Exception ex)
+      {
+        NLogHelper.Error("Sound play exception. Exception message:" + ex);
+      }
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void PlayNewRecieve()
+    {
+      Play(Resources.newrecieve);
+    }
+  }
+}

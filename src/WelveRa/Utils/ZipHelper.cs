@@ -1,0 +1,38 @@
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System;
+using Ionic.Zip;
+
+namespace WelveRa.Utils
+{
+    public static class ZipHelper
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void UnZipFolder(string sourceFileFullPath, string targetFolderPath)
+        {
+            if (File.Exists(sourceFileFullPath))
+            {
+                var options = new ReadOptions { StatusMessageWriter = Console.Out, Encoding = Encoding.UTF8 };
+                using (var zipFile = Ionic.Zip.ZipFile.Read(sourceFileFullPath))
+                {
+                    zipFile.AlternateEncoding = Encoding.UTF8;
+                    foreach (ZipEntry e in zipFile)
+                    {
+                        e.Extract(targetFolderPath, ExtractExistingFileAction.OverwriteSilently);
+                    }
+                }
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void ZipFolder(string targetFolder, string zipFileName)
+        {
+            using (ZipFile zip = new ZipFile(zipFileName,Encoding.UTF8))
+            {
+                zip.AddDirectory(targetFolder);
+                zip.Save();
+            }
+        }
+    }
+}
