@@ -10,6 +10,8 @@ using WelveRa.Constant;
 using WelveRa.HostObject;
 using WelveRa.Utils;
 using System.Drawing;
+using System.IO;
+using Sayaka.Common;
 
 
 namespace WelveRa
@@ -161,6 +163,8 @@ namespace WelveRa
                 hostObjs.Add("api_sys", sysHandler);
                 hostObjs.Add("api_form", formHandler);
                 hostObjs.Add("api_db",dbHandler);
+                hostObjs.Add("api_login", HostObjects.LoginHandler);
+                hostObjs.Add("api_im", HostObjects.IMNotifyHandler);
 
                 StringBuilder script = new StringBuilder();
                 script.Append(@"if(window.WebdollViewer){window.WebdollViewer.postMessage = (JSON)=>{window.chrome.webview.postMessage(JSON);};}");
@@ -186,7 +190,15 @@ namespace WelveRa
 
         private void CoreWebView2_WebResourceRequested(object sender, CoreWebView2WebResourceRequestedEventArgs e)
         {
-
+            ILoadResource loader = HostObjects.ResourceLoader;
+            if (!e.Request.Uri.StartsWith(loader.Domain + "/"))
+                return;
+            Uri uri = new Uri(e.Request.Uri);
+            byte[] bytes = loader.ByUri(uri);
+            if (bytes == null)
+                return;
+            string contentType = "Content-Type: " + MimeTypeMapping.GetCustomMapping(Path.GetExtension(uri.AbsolutePath));
+            e.Response = webView21.CoreWebView2.Environment.CreateWebResourceResponse(new MemoryStream(bytes), 200, "OK", contentType);
         }
         /// <summary>
         /// 为js添加托管对象

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
+using WelveRa.Constant;
+using WelveRa.ResourceLoader;
 
 namespace WelveRa.HostObject
 {
@@ -16,6 +18,17 @@ namespace WelveRa.HostObject
         public static FrmBase MainView { get; set; }
 
         public static Form ImageView { get; set; }
+
+        /// <summary>
+        /// 皮肤加载器：页面地址在其Domain下的请求由它应答
+        /// </summary>
+        public static ILoadResource ResourceLoader = new FileLoader(FileConstants.PAGE_SOURCE, "https://skin.welvera");
+
+        /// <summary>
+        /// 所有页面共用的登录与IM回调对象
+        /// </summary>
+        public static LoginHandler LoginHandler = new LoginHandler();
+        public static IMNotifyHandler IMNotifyHandler = new IMNotifyHandler();
 
         /// <summary>
         /// Concurrent dictionary so windows can be added or removed from different threads.

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
+using WelveRa.Utils;
 
 namespace WelveRa.HostObject
 {
@@ -36,12 +37,12 @@ namespace WelveRa.HostObject
 
         public void OnNewReceiveMsg()
         {
-
+            SoundsHelper.PlayNewRecieve();
         }
 
         public void OnReceiveDing()
         {
-
+            HostObjects.MainView?.FormState(WindowStates.Show);
         }
 
         /// <summary>
