@@ -15,14 +15,13 @@ namespace WelveRa
             try
             {
                 Rectangle bounds = Screen.PrimaryScreen.Bounds;
-                using (var bitmap = new Bitmap(bounds.Width, bounds.Height))
+                // 剪贴板可能延后读取图片，故不释放
+                var bitmap = new Bitmap(bounds.Width, bounds.Height);
+                using (Graphics graphics = Graphics.FromImage(bitmap))
                 {
-                    using (Graphics graphics = Graphics.FromImage(bitmap))
-                    {
-                        graphics.CopyFromScreen(bounds.Location, Point.Empty, bounds.Size);
-                    }
-                    Clipboard.SetImage(bitmap);
+                    graphics.CopyFromScreen(bounds.Location, Point.Empty, bounds.Size);
                 }
+                Clipboard.SetImage(bitmap);
                 return 1;
             }
             catch (Exception ex)

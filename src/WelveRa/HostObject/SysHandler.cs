@@ -344,7 +344,7 @@ namespace WelveRa.HostObject
                     }
                     
                     StringCollection filePathName = Clipboard.GetFileDropList();
-                    if (filePathName.Count > 0)
+                    if (filePathName != null && filePathName.Count > 0)
                     {
                         string filePath = filePathName[0];
                         string extension = Path.GetExtension(filePath);

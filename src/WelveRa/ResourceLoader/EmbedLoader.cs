@@ -34,7 +34,7 @@ namespace WelveRa.ResourceLoader
         .Take(uri.Segments.Length - 1)
         .Select(i => i.Replace(@"/", @".")));
 
-      parent = parent.TrimStart('/')
+      parent = parent.TrimStart('.')
         .Replace(@"/", ".");
 
       var resName = string.Join(".", new[] {_resAsmNameSpace, _resAsmDir, parent + uri.Segments.Last()});
