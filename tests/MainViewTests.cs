@@ -1,4 +1,9 @@
+using System;
+using System.Configuration;
+using System.Diagnostics;
 using System.IO;
+using System.Net.Http;
+using System.Threading;
 using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
 using WelveRa.Constant;
@@ -15,6 +20,32 @@ namespace WelveRa.Tests
             Assert.Same(Ui.Main, HostObjects.MainView);
             Assert.Equal(FrmMainView.PageUrl(PageConstants.LOGIN_PAGE), Ui.StartPage);
             Assert.Equal(HostObjects.LoginSize, Ui.StartSize);
+        }
+
+        [Fact]
+        public void Program_StartsTheWebApiServerOnTheConfiguredPort()
+        {
+            string exe = Path.Combine(FolderConstants.EXE_PATH, "oct_skin_app.exe");
+            string port = ConfigurationManager.OpenExeConfiguration(exe).AppSettings.Settings["WebApiPort"].Value;
+            using (var app = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\"") { UseShellExecute = false }))
+            using (var client = new HttpClient())
+            {
+                try
+                {
+                    string answer = null;
+                    for (int i = 0; i < 100 && answer == null && !app.HasExited; i++)
+                    {
+                        try { answer = client.GetStringAsync($"http://localhost:{port}/api/home/echo?name=Start").Result; }
+                        catch (AggregateException) { Thread.Sleep(100); }
+                    }
+                    Assert.Contains("hello Start", answer);
+                    Assert.False(app.HasExited);
+                }
+                finally
+                {
+                    app.Kill();
+                }
+            }
         }
 
         [Fact]
@@ -56,7 +87,7 @@ namespace WelveRa.Tests
 
             Assert.Equal(1, sys.ShowLogin());
             Assert.Equal(FrmMainView.PageUrl(PageConstants.LOGIN_PAGE), Ui.Run(() => Ui.WebView(Ui.Main).CoreWebView2.Source));
-            Assert.Equal(HostObjects.LoginSize, Ui.Run(() => Ui.Main.Size));
+            Ui.WaitFor(() => Ui.Main.Size == HostObjects.LoginSize);
         }
 
         [Fact]
