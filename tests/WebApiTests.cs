@@ -17,10 +17,9 @@ namespace WelveRa.Tests
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            using (var server = new WebApiServer(port))
+            using (var server = Program.StartWebApiServer(port))
             using (var client = new HttpClient())
             {
-                server.StartAsync().Wait();
                 string url = $"http://localhost:{port}/api/home/echo";
                 var request = new HttpRequestMessage(HttpMethod.Get, url + "?name=Ann");
                 request.Headers.Add("Origin", "http://page.test");

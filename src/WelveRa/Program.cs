@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using WebApiHost;
 using WelveRa.HostObject;
+using WelveRa.Utils;
 
 namespace WelveRa
 {
@@ -18,12 +19,33 @@ namespace WelveRa
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             HostObjects.LoginSize = new Size(430, 330);
-            using (var server = new WebApiServer(int.Parse(ConfigurationManager.AppSettings["WebApiPort"])))
+            using (StartWebApiServer(int.Parse(ConfigurationManager.AppSettings["WebApiPort"])))
             {
-                server.StartAsync().Wait();
                 var mainView = new FrmMainView();
                 HostObjects.MainView = mainView;
                 Application.Run(mainView);
+            }
+        }
+
+        /// <summary>
+        /// Mono's channel listener can lose the first accept while the server opens, which faults
+        /// the open task with a NullReferenceException; a new server on the port is tried then.
+        /// </summary>
+        internal static WebApiServer StartWebApiServer(int port)
+        {
+            for (int attempt = 1; ; attempt++)
+            {
+                var server = new WebApiServer(port);
+                try
+                {
+                    server.StartAsync().Wait();
+                    return server;
+                }
+                catch (AggregateException ex) when (attempt < 5 && ex.InnerException is NullReferenceException)
+                {
+                    NLogHelper.Error("本地Web API服务启动失败，重试：" + ex);
+                    server.Dispose();
+                }
             }
         }
     }
