@@ -28,25 +28,22 @@ namespace WelveRa
         }
 
         /// <summary>
-        /// Mono's channel listener can lose the first accept while the server opens, which faults
-        /// the open task with a NullReferenceException; a new server on the port is tried then.
+        /// Mono's channel listener can drop the result of the first accept while the server opens,
+        /// which faults the open task with a NullReferenceException although the accept goes on
+        /// through its callback and the server answers.
         /// </summary>
         internal static WebApiServer StartWebApiServer(int port)
         {
-            for (int attempt = 1; ; attempt++)
+            var server = new WebApiServer(port);
+            try
             {
-                var server = new WebApiServer(port);
-                try
-                {
-                    server.StartAsync().Wait();
-                    return server;
-                }
-                catch (AggregateException ex) when (attempt < 5 && ex.InnerException is NullReferenceException)
-                {
-                    NLogHelper.Error("本地Web API服务启动失败，重试：" + ex);
-                    server.Dispose();
-                }
+                server.StartAsync().Wait();
             }
+            catch (AggregateException ex) when (ex.InnerException is NullReferenceException)
+            {
+                NLogHelper.Info("WebApiServer.StartAsync: " + ex.InnerException.Message);
+            }
+            return server;
         }
     }
 }
