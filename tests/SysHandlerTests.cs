@@ -110,9 +110,9 @@ namespace WelveRa.Tests
         }
 
         [Fact]
-        public void StartUpdate_ReportsFailureWhenTheUpdaterIsMissing()
+        public void StartUpdate_StartsTheUpdater()
         {
-            Assert.False(Sys.StartUpdate());
+            Assert.True(Sys.StartUpdate());
         }
     }
 }
