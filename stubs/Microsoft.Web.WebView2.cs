@@ -2,10 +2,10 @@
 // cannot run under Mono; the browser behind it is a renderer). It lets FrmWebView's own code run:
 // the control paints its DefaultBackgroundColor; EnsureCoreWebView2Async creates the CoreWebView2
 // once the control has a window handle and raises CoreWebView2InitializationCompleted on the UI
-// thread; Navigate records the address and raises WebResourceRequested for it, keeping the
-// Response a handler sets; host objects are kept by name where a caller reaches them as a page
-// script would. Settings, filters, virtual host mappings and scripts are kept, not run: there is
-// no JavaScript engine.
+// thread; Navigate raises NavigationStarting and, unless a handler cancels it, records the address
+// and raises WebResourceRequested for it, keeping the Response a handler sets; host objects are
+// kept by name where a caller reaches them as a page script would. Settings, filters, virtual host
+// mappings and scripts are kept, not run: there is no JavaScript engine.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -162,6 +162,12 @@ namespace Microsoft.Web.WebView2.Core
         public bool Handled { get; set; }
     }
 
+    public class CoreWebView2NavigationStartingEventArgs : EventArgs
+    {
+        public string Uri { get; set; }
+        public bool Cancel { get; set; }
+    }
+
     public class CoreWebView2WebMessageReceivedEventArgs : EventArgs
     {
     }
@@ -175,6 +181,7 @@ namespace Microsoft.Web.WebView2.Core
 
         public event EventHandler<CoreWebView2WebResourceRequestedEventArgs> WebResourceRequested;
         public event EventHandler<CoreWebView2NewWindowRequestedEventArgs> NewWindowRequested;
+        public event EventHandler<CoreWebView2NavigationStartingEventArgs> NavigationStarting;
 
         public CoreWebView2Environment Environment { get; }
         public CoreWebView2Settings Settings { get; } = new CoreWebView2Settings();
@@ -212,6 +219,10 @@ namespace Microsoft.Web.WebView2.Core
 
         public void Navigate(string uri)
         {
+            var starting = new CoreWebView2NavigationStartingEventArgs { Uri = uri };
+            NavigationStarting?.Invoke(this, starting);
+            if (starting.Cancel)
+                return;
             Source = uri;
             var args = new CoreWebView2WebResourceRequestedEventArgs { Request = new CoreWebView2WebResourceRequest { Uri = uri } };
             WebResourceRequested?.Invoke(this, args);

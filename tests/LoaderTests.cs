@@ -13,19 +13,21 @@ namespace WelveRa.Tests
         private const string Domain = "https://skin.test";
         private static readonly Uri Page = new Uri(Domain + "/pages/a.html");
         private static readonly Uri Missing = new Uri(Domain + "/pages/missing.html");
+        private static readonly Uri Escaped = new Uri(Domain + "/pages/my 页.html");
 
         private static string SkinDir()
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(dir, "pages"));
             File.WriteAllText(Path.Combine(dir, "pages", "a.html"), "<p>a</p>");
+            File.WriteAllText(Path.Combine(dir, "pages", "my 页.html"), "<p>b</p>");
             return dir;
         }
 
         private static string Zip(string dir, string password)
         {
             string zipPath = dir + ".zip";
-            using (var zip = new ZipFile(zipPath) { Password = password })
+            using (var zip = new ZipFile(zipPath, Encoding.UTF8) { Password = password })
             {
                 zip.AddDirectory(dir);
                 zip.Save();
@@ -41,6 +43,7 @@ namespace WelveRa.Tests
             var loader = new FileLoader(SkinDir() + "/", Domain + "/");
             Assert.Equal(Domain, loader.Domain);
             Assert.Equal("<p>a</p>", Text(loader.ByUri(Page)));
+            Assert.Equal("<p>b</p>", Text(loader.ByUri(Escaped)));
             Assert.Null(loader.ByUri(Missing));
         }
 
@@ -60,6 +63,7 @@ namespace WelveRa.Tests
         {
             var loader = new ZipLoader(Zip(SkinDir(), null), Domain);
             Assert.Equal("<p>a</p>", Text(loader.ByUri(Page)));
+            Assert.Equal("<p>b</p>", Text(loader.ByUri(Escaped)));
             Assert.Null(loader.ByUri(Missing));
         }
 
@@ -85,6 +89,24 @@ namespace WelveRa.Tests
             ZipHelper.ZipFolder(dir, dir + ".zip");
             ZipHelper.UnZipFolder(dir + ".zip", target);
             Assert.Equal("<p>a</p>", File.ReadAllText(Path.Combine(target, "pages", "a.html")));
+
+            // Names written in UTF-8 without the UTF-8 flag, as some zip tools write them
+            using (var zip = new ZipFile(dir + "-utf8.zip", Encoding.UTF8))
+            {
+                zip.AddEntry("中文.txt", "x");
+                zip.Save();
+            }
+            byte[] bytes = File.ReadAllBytes(dir + "-utf8.zip");
+            for (int i = 0; i + 9 < bytes.Length; i++)
+            {
+                if (bytes[i] == 0x50 && bytes[i + 1] == 0x4b && bytes[i + 2] == 3 && bytes[i + 3] == 4)
+                    bytes[i + 7] &= 0xf7; // local header's flags
+                if (bytes[i] == 0x50 && bytes[i + 1] == 0x4b && bytes[i + 2] == 1 && bytes[i + 3] == 2)
+                    bytes[i + 9] &= 0xf7; // central directory's flags
+            }
+            File.WriteAllBytes(dir + "-utf8.zip", bytes);
+            ZipHelper.UnZipFolder(dir + "-utf8.zip", target);
+            Assert.True(File.Exists(Path.Combine(target, "中文.txt")));
         }
     }
 }

@@ -49,7 +49,7 @@ namespace WelveRa.Tests
         }
 
         [Fact]
-        public void PageRequests_UnderTheSkinDomainAreServedFromPageSource_OthersAreLeftAlone()
+        public void PageRequests_UnderTheSkinDomainAreServedFromPageSource_OutsideSitesAreNotNavigated()
         {
             var core = Ui.Run(() => Ui.WebView(Ui.Main).CoreWebView2);
             Ui.Run(() => core.Navigate(FrmMainView.PageUrl("login.html?title=Login")));
@@ -60,7 +60,7 @@ namespace WelveRa.Tests
             Assert.Equal(File.ReadAllBytes(Path.Combine(FileConstants.PAGE_SOURCE, "login.html")), content.ToArray());
 
             Ui.Run(() => core.Navigate("https://elsewhere.test/login.html"));
-            Assert.Null(core.Response);
+            Assert.Equal(FrmMainView.PageUrl("login.html?title=Login"), core.Source);
             Ui.Run(() => core.Navigate(FrmMainView.PageUrl("missing.html")));
             Assert.Null(core.Response);
         }

@@ -42,8 +42,10 @@ namespace WelveRa.Tests
             void Click(string button) => Ui.Run(() => Ui.Find<Button>(view, button).PerformClick());
 
             Assert.Equal(20, Shown().Width);
+            var first = Ui.Run(() => picture.Image);
             Click("btnBefore");
             Assert.Equal(30, Shown().Width);
+            Assert.Throws<ArgumentException>(() => first.Width);
             Click("btnBefore");
             Assert.Equal(10, Shown().Width);
             Click("btnNext");
@@ -80,6 +82,17 @@ namespace WelveRa.Tests
             Assert.True((bool)result["success"]);
             Assert.Equal(DataFormats.Text, (string)result["data"]["type"]);
             Assert.Equal("hello 你好", (string)result["data"]["file"]);
+
+            // Text beside an image file, as some programs copy both
+            string image = Path.Combine(TempDir(), "a.png");
+            File.WriteAllBytes(image, new byte[] { 1 });
+            var both = new DataObject();
+            both.SetText("text");
+            both.SetFileDropList(new System.Collections.Specialized.StringCollection { image });
+            Ui.Run(() => Clipboard.SetDataObject(both, true));
+            result = JObject.Parse(Sys.VuePaste());
+            Assert.True((bool)result["success"]);
+            Assert.Equal("text", (string)result["data"]["file"]);
         }
 
         [Fact]

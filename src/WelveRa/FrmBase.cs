@@ -104,10 +104,9 @@ namespace WelveRa
 					createParams.Style |= 131072;
 					return createParams;
 				}
-				// Other border styles add the composited extended style, but base.CreateParams is
-				// read again and returned, so this edit is not what the caller receives.
+				// Other border styles add the composited extended style.
 				createParams.ExStyle |= 33554432;
-				return base.CreateParams;
+				return createParams;
 			}
 		}
 

@@ -83,7 +83,9 @@ namespace WelveRa
             {
                 // The image is loaded before the list is stored. On any failure the error is
                 // logged, and the list and index keep their earlier values.
+                Image shown = this.ptpPicture.Image;
                 this.ptpPicture.Image = Image.FromStream(new MemoryStream(ImageUtils.QueryImage(url)));
+                shown?.Dispose();
                 this.urlList = urlList;
                 if (this.urlList == null)
                 {
@@ -260,12 +262,14 @@ namespace WelveRa
             }
             // Entries with an http or https prefix are fetched through ImageUtils. Any other entry
             // is opened as a local file path.
+            Image shown = this.ptpPicture.Image;
             if(urlList[index].StartsWith("http://") || urlList[index].StartsWith("https://"))
             {
                 this.ptpPicture.Image = Image.FromStream(new MemoryStream(ImageUtils.QueryImage(urlList[index])));
             }
             else
                 this.ptpPicture.Image = Image.FromFile(urlList[index]);
+            shown?.Dispose();
         }
 
         /// <summary>
@@ -285,12 +289,14 @@ namespace WelveRa
             {
                 index = 0;
             }
+            Image shown = this.ptpPicture.Image;
             if (urlList[index].StartsWith("http://") || urlList[index].StartsWith("https://"))
             {
                 this.ptpPicture.Image = Image.FromStream(new MemoryStream(ImageUtils.QueryImage(urlList[index])));
             }
             else
                 this.ptpPicture.Image = Image.FromFile(urlList[index]);
+            shown?.Dispose();
         }
 
         /// <summary>
@@ -337,9 +343,10 @@ namespace WelveRa
             DialogResult result = saveFileDialog.ShowDialog();
             if (result == DialogResult.OK && this.ptpPicture.Image != null)
             {
-                // Image.Save with only a path writes the image in its own format, not the one the
-                // chosen extension names. Nothing is saved when no image is loaded.
-                this.ptpPicture.Image.Save(saveFileDialog.FileName);
+                // Written in the format of the chosen filter. Nothing is saved when no image is
+                // loaded.
+                ImageFormat[] formats = { ImageFormat.Jpeg, ImageFormat.Bmp, ImageFormat.Png, ImageFormat.Gif };
+                this.ptpPicture.Image.Save(saveFileDialog.FileName, formats[saveFileDialog.FilterIndex - 1]);
             }
         }
     }

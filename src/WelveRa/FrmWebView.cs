@@ -153,6 +153,8 @@ namespace WelveRa
                 this.webView21.CoreWebView2.Settings.AreDefaultContextMenusEnabled = false;
                 // 监听新窗口事件
                 this.webView21.CoreWebView2.NewWindowRequested += CoreWebView2_NewWindowRequested;
+                // 只允许导航到本程序的页面
+                this.webView21.CoreWebView2.NavigationStarting += CoreWebView2_NavigationStarting;
                 // 映射脚本目录
                 this.webView21.CoreWebView2.SetVirtualHostNameToFolderMapping("welvera.com", FolderConstants.RES_PATH, CoreWebView2HostResourceAccessKind.Allow);
                 // 创建需要挂载到JS的对象集合
@@ -224,6 +226,15 @@ namespace WelveRa
             // Marking the request handled without supplying a new window suppresses all pop-ups
             // and window.open calls.
             e.Handled = true;
+        }
+        /// <summary>
+        /// 外部站点拿不到主机对象：导航只到皮肤域名或映射的脚本目录
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void CoreWebView2_NavigationStarting(object sender, CoreWebView2NavigationStartingEventArgs e)
+        {
+            e.Cancel = !e.Uri.StartsWith(HostObjects.ResourceLoader.Domain + "/") && !e.Uri.StartsWith("https://welvera.com/");
         }
         /// <summary>
         /// 接收JS传递的Message消息

@@ -352,15 +352,15 @@ namespace WelveRa.HostObject
                         if (imgs.Contains(extension))
                         {
                             byte[] bytes = File.ReadAllBytes(filePath);
-                            data.Add("type", DataFormats.Bitmap);
-                            data.Add("file", Convert.ToBase64String(bytes));
+                            data["type"] = DataFormats.Bitmap;
+                            data["file"] = Convert.ToBase64String(bytes);
                         }
                     }
                     
                     if (iData != null && iData.GetDataPresent(DataFormats.Text))
                     {
-                        data.Add("type", DataFormats.Text);
-                        data.Add("file", Clipboard.GetText());
+                        data["type"] = DataFormats.Text;
+                        data["file"] = Clipboard.GetText();
                     }
 
                     Clipboard.Clear();

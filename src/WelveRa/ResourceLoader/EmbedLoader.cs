@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -37,7 +38,7 @@ namespace WelveRa.ResourceLoader
       parent = parent.TrimStart('.')
         .Replace(@"/", ".");
 
-      var resName = string.Join(".", new[] {_resAsmNameSpace, _resAsmDir, parent + uri.Segments.Last()});
+      var resName = string.Join(".", new[] {_resAsmNameSpace, _resAsmDir, parent + Uri.UnescapeDataString(uri.Segments.Last())});
 
       using (var stream = _resAssembly.GetManifestResourceStream(resName))
       {

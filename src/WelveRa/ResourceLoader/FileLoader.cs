@@ -23,8 +23,10 @@ namespace WelveRa.ResourceLoader
     [MethodImpl(MethodImplOptions.NoInlining)]
     public byte[] ByUri(Uri uri)
     {
-      var resAbsPath = _rootDir + uri.AbsolutePath.Replace(@"/", Path.DirectorySeparatorChar.ToString());
-      return File.Exists(resAbsPath) ? File.ReadAllBytes(resAbsPath) : null;
+      var resAbsPath = Path.GetFullPath(_rootDir + Uri.UnescapeDataString(uri.AbsolutePath).Replace(@"/", Path.DirectorySeparatorChar.ToString()));
+      // 只读取指定文件夹之内的文件
+      var inRootDir = resAbsPath.StartsWith(Path.GetFullPath(_rootDir) + Path.DirectorySeparatorChar);
+      return inRootDir && File.Exists(resAbsPath) ? File.ReadAllBytes(resAbsPath) : null;
     }
 
     public string Domain => _domain;

@@ -107,11 +107,11 @@ namespace WelveRa.ResourceLoader
     [MethodImpl(MethodImplOptions.NoInlining)]
     public byte[] ByUri(Uri uri)
     {
-      var url = uri.AbsolutePath.TrimStart('/');
+      var url = Uri.UnescapeDataString(uri.AbsolutePath).TrimStart('/');
       //先看一下是否包含这个文件
       if (!_zip.ContainsEntry(url)) return null;
 
-      var entry = _zip.SelectEntries(url).FirstOrDefault();
+      var entry = _zip[url];
 
       if (entry == null)
       {

@@ -14,7 +14,7 @@ namespace WelveRa.Utils
             if (File.Exists(sourceFileFullPath))
             {
                 var options = new ReadOptions { StatusMessageWriter = Console.Out, Encoding = Encoding.UTF8 };
-                using (var zipFile = Ionic.Zip.ZipFile.Read(sourceFileFullPath))
+                using (var zipFile = Ionic.Zip.ZipFile.Read(sourceFileFullPath, options))
                 {
                     zipFile.AlternateEncoding = Encoding.UTF8;
                     foreach (ZipEntry e in zipFile)
