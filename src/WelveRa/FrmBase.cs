@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Vanara.PInvoke;
 using WelveRa.HostObject;
@@ -26,7 +25,6 @@ namespace WelveRa
 
 		protected bool DesignMode
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				bool result = false;
@@ -110,7 +108,6 @@ namespace WelveRa
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public FrmBase()
 		{
 			allowShow = false;
@@ -120,21 +117,18 @@ namespace WelveRa
 			UpdateStyles();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SetScale(double scale)
 		{
 			Width = (int)((double)Width * scale);
 			Height = (int)((double)Height * scale);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SetScale(double scale, ref Size size)
 		{
 			size.Width = (int)((double)size.Width * scale);
 			size.Height = (int)((double)size.Height * scale);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void FormState(WindowStates windowState)
 		{
 			if (InvokeRequired)
@@ -193,7 +187,6 @@ namespace WelveRa
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool IsDWMEnabled()
 		{
 			if (Environment.OSVersion.Version.Major >= 6)
@@ -204,7 +197,6 @@ namespace WelveRa
 			return false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void WndProc(ref Message m)
 		{
 			switch (m.Msg)
@@ -284,7 +276,6 @@ namespace WelveRa
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing && components != null)
@@ -294,7 +285,6 @@ namespace WelveRa
 			base.Dispose(disposing);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager componentResourceManager = new System.ComponentModel.ComponentResourceManager(typeof(FrmBase));

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace WelveRa.ResourceLoader
 {
@@ -19,7 +18,6 @@ namespace WelveRa.ResourceLoader
     /// </summary>
     private string _resAsmNameSpace;
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public EmbedLoader(Assembly resAssembly, string resAsmDir, string domain)
     {
       Domain = domain;
@@ -28,7 +26,6 @@ namespace WelveRa.ResourceLoader
       _resAsmNameSpace = resAssembly.EntryPoint.DeclaringType?.Namespace;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public byte[] ByUri(System.Uri uri)
     {
       var parent = string.Join("", uri.Segments

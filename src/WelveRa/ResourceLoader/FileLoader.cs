@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.CompilerServices;
 
 namespace WelveRa.ResourceLoader
 {
@@ -13,14 +12,12 @@ namespace WelveRa.ResourceLoader
     /// </summary>
     private string _rootDir;
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public FileLoader(string dir, string domain)
     {
       _rootDir = dir.TrimEnd('/');
       _domain = domain.TrimEnd('/');
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public byte[] ByUri(Uri uri)
     {
       var resAbsPath = Path.GetFullPath(_rootDir + Uri.UnescapeDataString(uri.AbsolutePath).Replace(@"/", Path.DirectorySeparatorChar.ToString()));

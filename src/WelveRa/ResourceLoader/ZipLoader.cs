@@ -3,7 +3,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace WelveRa.ResourceLoader
 {
@@ -36,7 +35,6 @@ namespace WelveRa.ResourceLoader
     /// <exception cref="FileNotFoundException">Zip文件不存在</exception>
     /// <exception cref="NotSupportedException">不是Zip格式文件</exception>
     /// <exception cref="BadPasswordException">密码错误</exception>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public ZipLoader(string zipPath, string domain, string pwd = null)
     {
       if (!File.Exists(zipPath))
@@ -72,7 +70,6 @@ namespace WelveRa.ResourceLoader
     /// <param name="pwd">密码</param>
     /// <exception cref="Exception">找不到资源</exception>
     /// <exception cref="NotSupportedException">不是Zip格式</exception>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public ZipLoader(Assembly assembly, string zipPath, string domain, string pwd = null)
     {
       MemoryStream zipStream;
@@ -104,7 +101,6 @@ namespace WelveRa.ResourceLoader
     /// 加载文件
     /// </summary>
     /// <param name="uri">URI</param>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public byte[] ByUri(Uri uri)
     {
       var url = Uri.UnescapeDataString(uri.AbsolutePath).TrimStart('/');

@@ -1,14 +1,12 @@
 using System;
 using System.IO;
 using System.Media;
-using System.Runtime.CompilerServices;
 using WelveRa.Properties;
 
 namespace WelveRa.Utils
 {
   public class SoundsHelper
   {
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static void Play(Stream stream)
     {
       try
@@ -22,7 +20,6 @@ namespace WelveRa.Utils
       }
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static void PlayNewRecieve()
     {
       Play(Resources.newrecieve);

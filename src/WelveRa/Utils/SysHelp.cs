@@ -1,5 +1,4 @@
 using Microsoft.Win32;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace WelveRa.Utils
@@ -9,7 +8,6 @@ namespace WelveRa.Utils
     /// <summary>
     /// 检查是否开机启动
     /// </summary>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static bool CheckStartOnBoot(string projectName)
     {
       var runRegistryKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run");
@@ -18,7 +16,6 @@ namespace WelveRa.Utils
       return flag;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static void SetStartOnBoot(string projectName)
     {
       var runRegistryKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true);
@@ -26,7 +23,6 @@ namespace WelveRa.Utils
       runRegistryKey.Close();
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static void RemoveStartOnBoot(string projectName)
     {
       var runRegistryKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true);

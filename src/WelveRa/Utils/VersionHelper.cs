@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using System;
 using System.Diagnostics;
-using System.Runtime.CompilerServices;
 using WelveRa.Constant;
 using WelveRa.Model;
 
@@ -12,7 +11,6 @@ namespace WelveRa.Utils
     /// <summary>
     /// 检查是否需要更新
     /// </summary>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static bool CheckUpdate()
     {
       try
@@ -35,7 +33,6 @@ namespace WelveRa.Utils
     /// <summary>
     /// 获取系统信息
     /// </summary>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static string GetSysVersion()
     {
       try

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System;
 using Ionic.Zip;
@@ -8,7 +7,6 @@ namespace WelveRa.Utils
 {
     public static class ZipHelper
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void UnZipFolder(string sourceFileFullPath, string targetFolderPath)
         {
             if (File.Exists(sourceFileFullPath))
@@ -25,7 +23,6 @@ namespace WelveRa.Utils
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ZipFolder(string targetFolder, string zipFileName)
         {
             using (ZipFile zip = new ZipFile(zipFileName,Encoding.UTF8))
