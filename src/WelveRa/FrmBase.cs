@@ -110,8 +110,6 @@ namespace WelveRa
 
 		public FrmBase()
 		{
-			allowShow = false;
-			components = null;
 			InitializeComponent();
 			SetStyle(ControlStyles.UserPaint | ControlStyles.SupportsTransparentBackColor | ControlStyles.AllPaintingInWmPaint | ControlStyles.DoubleBuffer | ControlStyles.OptimizedDoubleBuffer, true);
 			UpdateStyles();
@@ -119,14 +117,14 @@ namespace WelveRa
 
 		public void SetScale(double scale)
 		{
-			Width = (int)((double)Width * scale);
-			Height = (int)((double)Height * scale);
+			Width = (int)(Width * scale);
+			Height = (int)(Height * scale);
 		}
 
 		public void SetScale(double scale, ref Size size)
 		{
-			size.Width = (int)((double)size.Width * scale);
-			size.Height = (int)((double)size.Height * scale);
+			size.Width = (int)(size.Width * scale);
+			size.Height = (int)(size.Height * scale);
 		}
 
 		public virtual void FormState(WindowStates windowState)
@@ -205,8 +203,7 @@ namespace WelveRa
 			// the base handler.
 			case 786:
 			{
-				int num = m.WParam.ToInt32();
-				if (num == 102)
+				if (m.WParam.ToInt32() == 102)
 				{
 					Win32Helper.PrScrnEx();
 				}
@@ -224,16 +221,15 @@ namespace WelveRa
 			// client, X ≥ 553 is the right edge.
 			if (m.Msg == 132 && ShowDragStretch && base.WindowState == FormWindowState.Normal)
 			{
-				Point point = new Point(MousePosition.X, MousePosition.Y);
-				point = PointToClient(point);
-				int num = 5;
-				if (point.X <= num)
+				Point point = PointToClient(MousePosition);
+				int borderWidth = 5;
+				if (point.X <= borderWidth)
 				{
-					if (point.Y <= num)
+					if (point.Y <= borderWidth)
 					{
 						m.Result = (IntPtr)13;
 					}
-					else if (point.Y >= base.ClientSize.Height - num)
+					else if (point.Y >= base.ClientSize.Height - borderWidth)
 					{
 						m.Result = (IntPtr)16;
 					}
@@ -242,13 +238,13 @@ namespace WelveRa
 						m.Result = (IntPtr)10;
 					}
 				}
-				else if (point.X >= base.ClientSize.Width - num)
+				else if (point.X >= base.ClientSize.Width - borderWidth)
 				{
-					if (point.Y <= num)
+					if (point.Y <= borderWidth)
 					{
 						m.Result = (IntPtr)14;
 					}
-					else if (point.Y >= base.ClientSize.Height - num)
+					else if (point.Y >= base.ClientSize.Height - borderWidth)
 					{
 						m.Result = (IntPtr)17;
 					}
@@ -257,11 +253,11 @@ namespace WelveRa
 						m.Result = (IntPtr)11;
 					}
 				}
-				else if (point.Y <= num)
+				else if (point.Y <= borderWidth)
 				{
 					m.Result = (IntPtr)12;
 				}
-				else if (point.Y >= base.ClientSize.Height - num)
+				else if (point.Y >= base.ClientSize.Height - borderWidth)
 				{
 					m.Result = (IntPtr)15;
 				}
