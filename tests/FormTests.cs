@@ -46,7 +46,7 @@ namespace WelveRa.Tests
             api.Move();
             Assert.True(api.Close());
             Assert.True(Ui.Run(() => form.IsDisposed));
-            Assert.False(HostObjects.ViewLit.ContainsKey(901));
+            Assert.False(HostObjects.ViewList.ContainsKey(901));
         }
 
         [Fact]
@@ -73,20 +73,20 @@ namespace WelveRa.Tests
         {
             var sys = Ui.Run(() => Ui.Api<SysHandler>(Ui.Main, "api_sys"));
             sys.LoadView(FrmMainView.PageUrl("msg.html?title=First"), 902, 300, 200, false);
-            Ui.WaitFor(() => HostObjects.ViewLit.ContainsKey(902));
-            var view = HostObjects.ViewLit[902];
+            Ui.WaitFor(() => HostObjects.ViewList.ContainsKey(902));
+            var view = HostObjects.ViewList[902];
             Assert.Equal("First", Ui.Run(() => view.Text));
             Assert.Equal((int)(300 * PrimaryScreen.DpiX / 96d), Ui.Run(() => view.Width));
 
             sys.LoadView(FrmMainView.PageUrl("home.html"), 902, 300, 200, false);
             Ui.WaitFor(() => Ui.WebView(view).CoreWebView2.Source.EndsWith("/home.html"));
-            Assert.Same(view, HostObjects.ViewLit[902]);
+            Assert.Same(view, HostObjects.ViewList[902]);
             view.FormState(WindowStates.Close);
 
             sys.LoadView(FrmMainView.PageUrl("msg.html"), 903, 300, 200, true);
-            Ui.WaitFor(() => HostObjects.ViewLit.ContainsKey(903) && HostObjects.ViewLit[903].Modal);
-            HostObjects.ViewLit[903].FormState(WindowStates.Close);
-            Ui.WaitFor(() => !HostObjects.ViewLit.ContainsKey(903));
+            Ui.WaitFor(() => HostObjects.ViewList.ContainsKey(903) && HostObjects.ViewList[903].Modal);
+            HostObjects.ViewList[903].FormState(WindowStates.Close);
+            Ui.WaitFor(() => !HostObjects.ViewList.ContainsKey(903));
         }
 
         [Fact]

@@ -95,7 +95,7 @@ namespace WelveRa.Tests
         {
             var im = Ui.Run(() => Ui.Api<IMNotifyHandler>(Ui.Main, "api_im"));
             FrmBase msgView = null;
-            bool MsgViewShown() => HostObjects.ViewLit.TryGetValue(FrmMainView.MSG_FRM_TYPE, out msgView) && msgView.Visible;
+            bool MsgViewShown() => HostObjects.ViewList.TryGetValue(FrmMainView.MSG_FRM_TYPE, out msgView) && msgView.Visible;
 
             im.OnReceiveMsg("{}");
             Ui.WaitFor(MsgViewShown);
@@ -107,14 +107,14 @@ namespace WelveRa.Tests
             Assert.Same(first, msgView);
 
             im.OnClearMsg("1,2");
-            Assert.False(HostObjects.ViewLit.ContainsKey(FrmMainView.MSG_FRM_TYPE));
+            Assert.False(HostObjects.ViewList.ContainsKey(FrmMainView.MSG_FRM_TYPE));
 
             im.OnReceiveMsg("{}");
             Ui.WaitFor(MsgViewShown);
             Ui.Run(() => Ui.Main.Hide());
             im.OnClickMsg("1");
             Assert.True(Ui.Run(() => Ui.Main.Visible));
-            Assert.False(HostObjects.ViewLit.ContainsKey(FrmMainView.MSG_FRM_TYPE));
+            Assert.False(HostObjects.ViewList.ContainsKey(FrmMainView.MSG_FRM_TYPE));
 
             Ui.Run(() => Ui.Main.Hide());
             im.OnReceiveDing();

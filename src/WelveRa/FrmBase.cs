@@ -169,9 +169,9 @@ namespace WelveRa
 				HostObjects.ImageView?.Close();
 				// Every registered view is closed before the process ends; Environment.Exit then
 				// stops even if other forms are still open.
-				foreach (KeyValuePair<int, FrmBase> viewLit in HostObjects.ViewLit)
+				foreach (KeyValuePair<int, FrmBase> view in HostObjects.ViewList)
 				{
-					viewLit.Value.Close();
+					view.Value.Close();
 				}
 				HostObjects.MainView = null;
 				Environment.Exit(Environment.ExitCode);

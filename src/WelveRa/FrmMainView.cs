@@ -51,7 +51,7 @@ namespace WelveRa
 
         private void CloseMsgView()
         {
-            if (HostObjects.ViewLit.TryGetValue(MSG_FRM_TYPE, out FrmBase msgView))
+            if (HostObjects.ViewList.TryGetValue(MSG_FRM_TYPE, out FrmBase msgView))
                 msgView.FormState(WindowStates.Close);
         }
     }

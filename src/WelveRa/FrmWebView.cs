@@ -32,11 +32,11 @@ namespace WelveRa
             this.Closed += Form_Closed;
         }
 
-        private void Form_Closed(object e, EventArgs g)
+        private void Form_Closed(object sender, EventArgs e)
         {
-            // Removes the entry added in the constructor, so ViewLit only holds forms that are
+            // Removes the entry added in the constructor, so ViewList only holds forms that are
             // still open.
-            HostObjects.ViewLit.Remove(_frmType);
+            HostObjects.ViewList.Remove(_frmType);
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace WelveRa
             Width = size.Width;   
             Height = size.Height;
             // The form is keyed by frmType, so each frmType maps to one open form at a time.
-            HostObjects.ViewLit.Add(frmType,this);// 添加到全局列表
+            HostObjects.ViewList.Add(frmType,this);// 添加到全局列表
 
         }
         /// <summary>

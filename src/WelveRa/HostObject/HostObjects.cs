@@ -33,7 +33,7 @@ namespace WelveRa.HostObject
         /// <summary>
         /// Concurrent dictionary so windows can be added or removed from different threads.
         /// </summary>
-        public static IDictionary<int, FrmBase> ViewLit = new ConcurrentDictionary<int, FrmBase>();
+        public static IDictionary<int, FrmBase> ViewList = new ConcurrentDictionary<int, FrmBase>();
 
     }
 }

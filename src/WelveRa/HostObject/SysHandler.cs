@@ -59,7 +59,7 @@ namespace WelveRa.HostObject
                 frm?.ExBeginInvokeUi(() =>
                 {
                     FrmBase childFrm = null;
-                    HostObjects.ViewLit?.TryGetValue(frmType, out childFrm);
+                    HostObjects.ViewList?.TryGetValue(frmType, out childFrm);
                     if (childFrm != null)
                     {
                         childFrm.WindowState = FormWindowState.Normal;
@@ -125,11 +125,11 @@ namespace WelveRa.HostObject
         {
             try
             {
-                System.Diagnostics.Process launchNewMessage = new System.Diagnostics.Process();
-                launchNewMessage.StartInfo.FileName = fileName;
-                launchNewMessage.StartInfo.Verb = "Open";
-                launchNewMessage.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
-                launchNewMessage.Start();
+                System.Diagnostics.Process process = new System.Diagnostics.Process();
+                process.StartInfo.FileName = fileName;
+                process.StartInfo.Verb = "Open";
+                process.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
+                process.Start();
                 return true;
             }catch(Exception e)
             {
@@ -268,8 +268,7 @@ namespace WelveRa.HostObject
         {
             if (File.Exists(filePath))
             {
-                var imageBytes = File.ReadAllBytes(filePath);
-                return imageBytes;
+                return File.ReadAllBytes(filePath);
             }
             return new byte[0];
         }
