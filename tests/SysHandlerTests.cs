@@ -43,12 +43,12 @@ namespace WelveRa.Tests
 
             Assert.Equal(20, Shown().Width);
             var first = Ui.Run(() => picture.Image);
-            Click("btnBefore");
+            Click("btnNext");
             Assert.Equal(30, Shown().Width);
             Assert.Throws<ArgumentException>(() => first.Width);
-            Click("btnBefore");
-            Assert.Equal(10, Shown().Width);
             Click("btnNext");
+            Assert.Equal(10, Shown().Width);
+            Click("btnPrevious");
             Assert.Equal(30, Shown().Width);
 
             int width = Ui.Run(() => picture.Width);

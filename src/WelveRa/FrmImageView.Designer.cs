@@ -31,8 +31,8 @@ namespace WelveRa
             this.pnlBottom = new System.Windows.Forms.Panel();
             this.pnlbtn = new System.Windows.Forms.Panel();
             this.btnDown = new System.Windows.Forms.Button();
-            this.btnBefore = new System.Windows.Forms.Button();
             this.btnNext = new System.Windows.Forms.Button();
+            this.btnPrevious = new System.Windows.Forms.Button();
             this.btnRotateL = new System.Windows.Forms.Button();
             this.btnRotateR = new System.Windows.Forms.Button();
             this.btnSmaller = new System.Windows.Forms.Button();
@@ -86,8 +86,8 @@ namespace WelveRa
             // pnlbtn
             // 
             this.pnlbtn.Controls.Add(this.btnDown);
-            this.pnlbtn.Controls.Add(this.btnBefore);
             this.pnlbtn.Controls.Add(this.btnNext);
+            this.pnlbtn.Controls.Add(this.btnPrevious);
             this.pnlbtn.Controls.Add(this.btnRotateL);
             this.pnlbtn.Controls.Add(this.btnRotateR);
             this.pnlbtn.Controls.Add(this.btnSmaller);
@@ -101,7 +101,7 @@ namespace WelveRa
             // 
             // btnDown
             // 
-            this.btnDown.BackgroundImage = WelveRa.Properties.Resources.GetBitmapResource4();
+            this.btnDown.BackgroundImage = WelveRa.Properties.Resources.Download;
             this.btnDown.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.btnDown.FlatAppearance.BorderSize = 0;
             this.btnDown.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -113,37 +113,37 @@ namespace WelveRa
             this.btnDown.UseVisualStyleBackColor = true;
             this.btnDown.Click += new System.EventHandler(this.OnBtnDown_Click);
             // 
-            // btnBefore
-            // 
-            this.btnBefore.BackgroundImage = WelveRa.Properties.Resources.GetBitmapResource3();
-            this.btnBefore.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
-            this.btnBefore.FlatAppearance.BorderSize = 0;
-            this.btnBefore.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnBefore.Location = new System.Drawing.Point(197, 12);
-            this.btnBefore.Name = "btnBefore";
-            this.btnBefore.Size = new System.Drawing.Size(32, 32);
-            this.btnBefore.TabIndex = 8;
-            this.btnBefore.TextImageRelation = System.Windows.Forms.TextImageRelation.TextBeforeImage;
-            this.btnBefore.UseVisualStyleBackColor = true;
-            this.btnBefore.Click += new System.EventHandler(this.OnbtnBefore_Click);
-            // 
             // btnNext
             // 
-            this.btnNext.BackgroundImage = WelveRa.Properties.Resources.GetBitmapResource2();
+            this.btnNext.BackgroundImage = WelveRa.Properties.Resources.Next;
             this.btnNext.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.btnNext.FlatAppearance.BorderSize = 0;
             this.btnNext.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnNext.Location = new System.Drawing.Point(159, 12);
+            this.btnNext.Location = new System.Drawing.Point(197, 12);
             this.btnNext.Name = "btnNext";
             this.btnNext.Size = new System.Drawing.Size(32, 32);
-            this.btnNext.TabIndex = 7;
+            this.btnNext.TabIndex = 8;
             this.btnNext.TextImageRelation = System.Windows.Forms.TextImageRelation.TextBeforeImage;
             this.btnNext.UseVisualStyleBackColor = true;
             this.btnNext.Click += new System.EventHandler(this.OnbtnNext_Click);
             // 
+            // btnPrevious
+            // 
+            this.btnPrevious.BackgroundImage = WelveRa.Properties.Resources.Previous;
+            this.btnPrevious.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+            this.btnPrevious.FlatAppearance.BorderSize = 0;
+            this.btnPrevious.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.btnPrevious.Location = new System.Drawing.Point(159, 12);
+            this.btnPrevious.Name = "btnPrevious";
+            this.btnPrevious.Size = new System.Drawing.Size(32, 32);
+            this.btnPrevious.TabIndex = 7;
+            this.btnPrevious.TextImageRelation = System.Windows.Forms.TextImageRelation.TextBeforeImage;
+            this.btnPrevious.UseVisualStyleBackColor = true;
+            this.btnPrevious.Click += new System.EventHandler(this.OnbtnPrevious_Click);
+            // 
             // btnRotateL
             // 
-            this.btnRotateL.BackgroundImage = WelveRa.Properties.Resources.GetBitmapResource8();
+            this.btnRotateL.BackgroundImage = WelveRa.Properties.Resources.RotateLeft;
             this.btnRotateL.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.btnRotateL.FlatAppearance.BorderSize = 0;
             this.btnRotateL.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -157,7 +157,7 @@ namespace WelveRa
             // 
             // btnRotateR
             // 
-            this.btnRotateR.BackgroundImage = WelveRa.Properties.Resources.GetBitmapResource7();
+            this.btnRotateR.BackgroundImage = WelveRa.Properties.Resources.RotateRight;
             this.btnRotateR.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.btnRotateR.FlatAppearance.BorderSize = 0;
             this.btnRotateR.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -171,7 +171,7 @@ namespace WelveRa
             // 
             // btnSmaller
             // 
-            this.btnSmaller.BackgroundImage = WelveRa.Properties.Resources.GetBitmapResource10();
+            this.btnSmaller.BackgroundImage = WelveRa.Properties.Resources.Smaller;
             this.btnSmaller.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.btnSmaller.FlatAppearance.BorderSize = 0;
             this.btnSmaller.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -185,7 +185,7 @@ namespace WelveRa
             // 
             // btnBigger
             // 
-            this.btnBigger.BackgroundImage = WelveRa.Properties.Resources.GetBitmapResource9();
+            this.btnBigger.BackgroundImage = WelveRa.Properties.Resources.Bigger;
             this.btnBigger.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.btnBigger.FlatAppearance.BorderSize = 0;
             this.btnBigger.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -224,7 +224,7 @@ namespace WelveRa
         private System.Windows.Forms.Button btnSmaller;
         private System.Windows.Forms.Button btnBigger;
         private System.Windows.Forms.Button btnDown;
-        private System.Windows.Forms.Button btnBefore;
         private System.Windows.Forms.Button btnNext;
+        private System.Windows.Forms.Button btnPrevious;
     }
 }

@@ -59,7 +59,7 @@ namespace WelveRa
         }
 
         /// <summary>
-        /// EBView_Closed
+        /// 窗口关闭
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -108,7 +108,7 @@ namespace WelveRa
         }
 
         /// <summary>
-        /// EBView_Load
+        /// 窗口加载
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -119,24 +119,24 @@ namespace WelveRa
             this.ptpPicture.MouseWheel += OnMouseWheel;
             this.ptpPicture.MouseDown += OnMouseDown;
             this.ptpPicture.MouseMove += OnMouseMove;
-            this.SizeChanged += EBView_SizeChanged;
+            this.SizeChanged += OnFormSizeChanged;
             ResetPictureLocation();
             ResetButtonLocation();
         }
 
         /// <summary>
-        /// EBView_SizeChanged
+        /// 窗口大小改变
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void EBView_SizeChanged(object sender, EventArgs e)
+        private void OnFormSizeChanged(object sender, EventArgs e)
         {
             ResetPictureLocation();
             ResetButtonLocation();
         }
 
         /// <summary>
-        /// pbMainBoardShow_MouseMove
+        /// 拖动图片
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -157,7 +157,7 @@ namespace WelveRa
         }
 
         /// <summary>
-        /// pbMainBoardShow_MouseDown
+        /// 记录拖动开始位置
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -172,7 +172,7 @@ namespace WelveRa
         }
 
         /// <summary>
-        /// pbMainBoardShow_MouseWheel 放大缩小图片
+        /// 滚轮放大缩小图片
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -248,7 +248,7 @@ namespace WelveRa
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnbtnNext_Click(object sender, EventArgs e)
+        private void OnbtnPrevious_Click(object sender, EventArgs e)
         {
             if (urlList == null || urlList.Count == 0)
             {
@@ -277,7 +277,7 @@ namespace WelveRa
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnbtnBefore_Click(object sender, EventArgs e)
+        private void OnbtnNext_Click(object sender, EventArgs e)
         {
             if (urlList == null || urlList.Count == 0)
             {

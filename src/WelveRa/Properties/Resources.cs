@@ -12,12 +12,12 @@ namespace WelveRa.Properties
         internal static Stream newrecieve =>
             typeof(Resources).Assembly.GetManifestResourceStream("WelveRa.Properties.newrecieve.wav");
 
-        internal static Bitmap GetBitmapResource2() => new Bitmap(32, 32);
-        internal static Bitmap GetBitmapResource3() => new Bitmap(32, 32);
-        internal static Bitmap GetBitmapResource4() => new Bitmap(32, 32);
-        internal static Bitmap GetBitmapResource7() => new Bitmap(32, 32);
-        internal static Bitmap GetBitmapResource8() => new Bitmap(32, 32);
-        internal static Bitmap GetBitmapResource9() => new Bitmap(32, 32);
-        internal static Bitmap GetBitmapResource10() => new Bitmap(32, 32);
+        internal static Bitmap Previous => new Bitmap(32, 32);
+        internal static Bitmap Next => new Bitmap(32, 32);
+        internal static Bitmap Download => new Bitmap(32, 32);
+        internal static Bitmap RotateRight => new Bitmap(32, 32);
+        internal static Bitmap RotateLeft => new Bitmap(32, 32);
+        internal static Bitmap Bigger => new Bitmap(32, 32);
+        internal static Bitmap Smaller => new Bitmap(32, 32);
     }
 }
