@@ -11,8 +11,8 @@ namespace WelveRa.Utils
     {
       try
       {
-        var soundByte = new SoundPlayer(stream);
-        soundByte.Play();
+        var player = new SoundPlayer(stream);
+        player.Play();
       }
       catch (Exception ex)
       {

@@ -11,9 +11,9 @@ namespace WelveRa.Utils
     public static bool CheckStartOnBoot(string projectName)
     {
       var runRegistryKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run");
-      var flag = runRegistryKey.GetValue(projectName) != null;
+      var isSet = runRegistryKey.GetValue(projectName) != null;
       runRegistryKey.Close();
-      return flag;
+      return isSet;
     }
 
     public static void SetStartOnBoot(string projectName)
